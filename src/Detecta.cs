@@ -1,0 +1,82 @@
+using System;
+using System.Management;
+using System.IO.Ports;
+
+namespace Velvemex
+{
+    class detecta
+    {
+        public static string porta = "";
+        public static bool detectado = false;
+        public static string cpuid = "";
+        public static string modelo = "";
+
+        public static void cpu()
+        {
+            ManagementObjectSearcher mos = new ManagementObjectSearcher("SELECT * FROM Win32_Processor");
+            {
+                foreach (ManagementObject mo in mos.Get())
+                {
+                    // Each processor overwrites cpuid, so the last one listed is kept; with none,
+                    // cpuid keeps its previous value.
+                    cpuid = mo["ProcessorId"].ToString();
+                }
+            }
+        }
+
+        public static void inv()
+        {
+            SerialPort sp = new SerialPort();
+            // porta is not cleared here and keeps its last value when no device is found.
+            detectado = false;
+            ManagementObjectSearcher mos = new ManagementObjectSearcher("SELECT * FROM Win32_SerialPort");
+            {
+                string manufactur;
+                string captio;
+
+                foreach (ManagementObject moo in mos.Get())
+                {
+                    manufactur = moo["PNPDeviceID"].ToString();
+                    captio = moo["Name"].ToString();
+
+                    if (manufactur.Contains("VID_3532&PID_0031"))
+                    {
+                        string[] str = SerialPort.GetPortNames();
+                        foreach (string ports in str)
+                        {
+                            // Substring match on the port name, so "COM1" also matches a caption
+                            // holding "COM12"; the first name from GetPortNames that fits is used.
+                            if (captio.Contains(ports))
+                            {
+                                detectado = true;
+                                porta = ports;
+                                sp.PortName = porta;
+                                sp.BaudRate = 115200;
+                                sp.Parity = Parity.None;
+                                sp.StopBits = StopBits.One;
+                                sp.DataBits = 8;
+                                sp.Handshake = Handshake.None;
+                                sp.RtsEnable = true;
+                                sp.DtrEnable = true;
+                                sp.ReceivedBytesThreshold = 1;
+                                sp.ReadTimeout = 50;
+                                sp.WriteTimeout = 50;
+                                sp.Open();
+                                sp.Write("%");
+                                sp.DiscardInBuffer();
+                                sp.Close();
+                                // Leaves only the port loop; a further matching device reopens sp
+                                // and overwrites porta.
+                                break;
+                            }
+                        }
+                    }
+                    
+                }
+
+            }
+
+
+        }
+    }
+}
