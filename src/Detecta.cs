@@ -44,9 +44,7 @@ namespace Velvemex
                         string[] str = SerialPort.GetPortNames();
                         foreach (string ports in str)
                         {
-                            // Substring match on the port name, so "COM1" also matches a caption
-                            // holding "COM12"; the first name from GetPortNames that fits is used.
-                            if (captio.Contains(ports))
+                            if (captio.Contains("(" + ports + ")"))
                             {
                                 detectado = true;
                                 porta = ports;
