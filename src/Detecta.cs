@@ -13,13 +13,13 @@ namespace Velvemex
 
         public static void cpu()
         {
-            ManagementObjectSearcher mos = new ManagementObjectSearcher("SELECT * FROM Win32_Processor");
+            using (ManagementObjectSearcher mos = new ManagementObjectSearcher("SELECT * FROM Win32_Processor"))
             {
                 foreach (ManagementObject mo in mos.Get())
                 {
                     // Each processor overwrites cpuid, so the last one listed is kept; with none,
                     // cpuid keeps its previous value.
-                    cpuid = mo["ProcessorId"].ToString();
+                    cpuid = Convert.ToString(mo["ProcessorId"]);
                 }
             }
         }
@@ -29,7 +29,7 @@ namespace Velvemex
             SerialPort sp = new SerialPort();
             // porta is not cleared here and keeps its last value when no device is found.
             detectado = false;
-            ManagementObjectSearcher mos = new ManagementObjectSearcher("SELECT * FROM Win32_SerialPort");
+            using (ManagementObjectSearcher mos = new ManagementObjectSearcher("SELECT * FROM Win32_SerialPort"))
             {
                 string manufactur;
                 string captio;

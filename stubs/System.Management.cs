@@ -10,7 +10,7 @@ namespace System.Management
     {
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private string query;
 
@@ -53,6 +53,10 @@ namespace System.Management
                 }
             }
             return objects;
+        }
+
+        public void Dispose()
+        {
         }
     }
 }
