@@ -31,15 +31,15 @@ namespace Velvemex
             detectado = false;
             using (ManagementObjectSearcher mos = new ManagementObjectSearcher("SELECT * FROM Win32_SerialPort"))
             {
-                string manufactur;
+                string pnpDeviceId;
                 string captio;
 
                 foreach (ManagementObject moo in mos.Get())
                 {
-                    manufactur = moo["PNPDeviceID"].ToString();
+                    pnpDeviceId = moo["PNPDeviceID"].ToString();
                     captio = moo["Name"].ToString();
 
-                    if (manufactur.Contains("VID_3532&PID_0031"))
+                    if (pnpDeviceId.Contains("VID_3532&PID_0031"))
                     {
                         string[] str = SerialPort.GetPortNames();
                         foreach (string ports in str)
