@@ -32,19 +32,19 @@ namespace Velvemex
             using (ManagementObjectSearcher mos = new ManagementObjectSearcher("SELECT * FROM Win32_SerialPort"))
             {
                 string pnpDeviceId;
-                string captio;
+                string caption;
 
                 foreach (ManagementObject moo in mos.Get())
                 {
                     pnpDeviceId = moo["PNPDeviceID"].ToString();
-                    captio = moo["Name"].ToString();
+                    caption = moo["Name"].ToString();
 
                     if (pnpDeviceId.Contains("VID_3532&PID_0031"))
                     {
                         string[] str = SerialPort.GetPortNames();
                         foreach (string ports in str)
                         {
-                            if (captio.Contains("(" + ports + ")"))
+                            if (caption.Contains("(" + ports + ")"))
                             {
                                 detectado = true;
                                 porta = ports;
