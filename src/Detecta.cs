@@ -41,13 +41,13 @@ namespace Velvemex
 
                     if (pnpDeviceId.Contains("VID_3532&PID_0031"))
                     {
-                        string[] str = SerialPort.GetPortNames();
-                        foreach (string ports in str)
+                        string[] portNames = SerialPort.GetPortNames();
+                        foreach (string portName in portNames)
                         {
-                            if (caption.Contains("(" + ports + ")"))
+                            if (caption.Contains("(" + portName + ")"))
                             {
                                 detectado = true;
-                                porta = ports;
+                                porta = portName;
                                 sp.PortName = porta;
                                 sp.BaudRate = 115200;
                                 sp.Parity = Parity.None;
