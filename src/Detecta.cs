@@ -34,10 +34,10 @@ namespace Velvemex
                 string pnpDeviceId;
                 string caption;
 
-                foreach (ManagementObject moo in mos.Get())
+                foreach (ManagementObject mo in mos.Get())
                 {
-                    pnpDeviceId = moo["PNPDeviceID"].ToString();
-                    caption = moo["Name"].ToString();
+                    pnpDeviceId = mo["PNPDeviceID"].ToString();
+                    caption = mo["Name"].ToString();
 
                     if (pnpDeviceId.Contains("VID_3532&PID_0031"))
                     {
